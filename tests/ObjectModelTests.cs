@@ -33,5 +33,13 @@ namespace HotelWizard.Tests
                     Assert.Contains("\"" + filled + "\"", text);
         }
 
+        [Fact]
+        public void WithoutTheKeyTheServerLiesInTheExecutablesFolder()
+        {
+            Registry.LocalMachine.DeleteSubKeyTree(Key, false);
+            new ObjectModel(new string[0]);
+            var folder = Path.GetDirectoryName(typeof(ObjectModel).Assembly.Location);
+            Assert.Contains("\"" + folder + Path.DirectorySeparatorChar + "bin\\Cassini\\", File.ReadAllText("setSecDLL.bat"));
+        }
     }
 }
