@@ -12,10 +12,14 @@ namespace HotelWizard.Tests
         static readonly string Temp = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         static readonly string Interface = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "3CX", "Data", "Http", "Interface");
 
-        public ObjectModelTests()
+        static ObjectModelTests()
         {
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Temp, "registry"));
             Environment.SetEnvironmentVariable("PATH", Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + "/../../../../stubs") + ":" + Environment.GetEnvironmentVariable("PATH"));
+        }
+
+        public ObjectModelTests()
+        {
             Directory.SetCurrentDirectory(Directory.CreateDirectory(Path.Combine(Temp, Path.GetRandomFileName())).FullName);
         }
 
