@@ -45,5 +45,12 @@ namespace HotelWizard.Tests
             var folder = Path.GetDirectoryName(typeof(ObjectModel).Assembly.Location);
             Assert.Contains("\"" + folder + Path.DirectorySeparatorChar + "bin\\Cassini\\", File.ReadAllText("setSecDLL.bat"));
         }
+
+        [Fact]
+        public void FailsWhenTheBatchCannotBeWritten()
+        {
+            Directory.CreateDirectory("setSecDLL.bat");
+            Assert.ThrowsAny<UnauthorizedAccessException>(() => new ObjectModel(new string[0]));
+        }
     }
 }
